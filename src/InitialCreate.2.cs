@@ -2,6 +2,7 @@
 
 using System;
 using Microsoft.EntityFrameworkCore.Migrations;
+using Npgsql.EntityFrameworkCore.PostgreSQL.Metadata;
 
 #pragma warning disable CA1814 // Prefer jagged arrays over multidimensional
 
@@ -13,6 +14,172 @@ namespace BriviBex.EntityFrameworkCore.PostgreSql.Migrations
         /// <inheritdoc />
         protected override void Up(MigrationBuilder migrationBuilder)
         {
+            migrationBuilder.CreateTable(
+                name: "ncms_views",
+                columns: table => new
+                {
+                    Id = table.Column<Guid>(type: "uuid", nullable: false)
+                },
+                constraints: table =>
+                {
+                    table.PrimaryKey("PK_ncms_views", x => x.Id);
+                });
+
+            migrationBuilder.CreateTable(
+                name: "ncms_templates",
+                columns: table => new
+                {
+                    Id = table.Column<Guid>(type: "uuid", nullable: false)
+                },
+                constraints: table =>
+                {
+                    table.PrimaryKey("PK_ncms_templates", x => x.Id);
+                });
+
+            migrationBuilder.CreateTable(
+                name: "ncms_template_sections",
+                columns: table => new
+                {
+                    Id = table.Column<Guid>(type: "uuid", nullable: false),
+                    TemplateId = table.Column<Guid>(type: "uuid", nullable: false)
+                },
+                constraints: table =>
+                {
+                    table.PrimaryKey("PK_ncms_template_sections", x => x.Id);
+                    table.ForeignKey(
+                        name: "FK_ncms_template_sections_ncms_templates_TemplateId",
+                        column: x => x.TemplateId,
+                        principalTable: "ncms_templates",
+                        principalColumn: "Id",
+                        onDelete: ReferentialAction.Cascade);
+                });
+
+            migrationBuilder.CreateTable(
+                name: "ncms_template_fields",
+                columns: table => new
+                {
+                    Id = table.Column<Guid>(type: "uuid", nullable: false),
+                    TemplateId = table.Column<Guid>(type: "uuid", nullable: false)
+                },
+                constraints: table =>
+                {
+                    table.PrimaryKey("PK_ncms_template_fields", x => x.Id);
+                    table.ForeignKey(
+                        name: "FK_ncms_template_fields_ncms_templates_TemplateId",
+                        column: x => x.TemplateId,
+                        principalTable: "ncms_templates",
+                        principalColumn: "Id",
+                        onDelete: ReferentialAction.Cascade);
+                });
+
+            migrationBuilder.CreateTable(
+                name: "ncms_blocks",
+                columns: table => new
+                {
+                    Id = table.Column<Guid>(type: "uuid", nullable: false)
+                },
+                constraints: table =>
+                {
+                    table.PrimaryKey("PK_ncms_blocks", x => x.Id);
+                });
+
+            migrationBuilder.CreateTable(
+                name: "ncms_contents",
+                columns: table => new
+                {
+                    Id = table.Column<long>(type: "bigint", nullable: false)
+                        .Annotation("Npgsql:ValueGenerationStrategy", NpgsqlValueGenerationStrategy.IdentityByDefaultColumn)
+                },
+                constraints: table =>
+                {
+                    table.PrimaryKey("PK_ncms_contents", x => x.Id);
+                });
+
+            migrationBuilder.CreateTable(
+                name: "ncms_content_attributes",
+                columns: table => new
+                {
+                    Id = table.Column<Guid>(type: "uuid", nullable: false),
+                    ContentId = table.Column<long>(type: "bigint", nullable: false)
+                },
+                constraints: table =>
+                {
+                    table.PrimaryKey("PK_ncms_content_attributes", x => x.Id);
+                    table.ForeignKey(
+                        name: "FK_ncms_content_attributes_ncms_contents_ContentId",
+                        column: x => x.ContentId,
+                        principalTable: "ncms_contents",
+                        principalColumn: "Id",
+                        onDelete: ReferentialAction.Cascade);
+                });
+
+            migrationBuilder.CreateTable(
+                name: "ncms_users",
+                columns: table => new
+                {
+                    Id = table.Column<Guid>(type: "uuid", nullable: false)
+                },
+                constraints: table =>
+                {
+                    table.PrimaryKey("PK_ncms_users", x => x.Id);
+                });
+
+            migrationBuilder.CreateTable(
+                name: "ncms_roles",
+                columns: table => new
+                {
+                    Id = table.Column<Guid>(type: "uuid", nullable: false)
+                },
+                constraints: table =>
+                {
+                    table.PrimaryKey("PK_ncms_roles", x => x.Id);
+                });
+
+            migrationBuilder.CreateTable(
+                name: "ncms_setting_groups",
+                columns: table => new
+                {
+                    Id = table.Column<Guid>(type: "uuid", nullable: false)
+                },
+                constraints: table =>
+                {
+                    table.PrimaryKey("PK_ncms_setting_groups", x => x.Id);
+                });
+
+            migrationBuilder.CreateTable(
+                name: "ncms_settings",
+                columns: table => new
+                {
+                    Id = table.Column<Guid>(type: "uuid", nullable: false)
+                },
+                constraints: table =>
+                {
+                    table.PrimaryKey("PK_ncms_settings", x => x.Id);
+                });
+
+            migrationBuilder.CreateTable(
+                name: "ncms_module_states",
+                columns: table => new
+                {
+                    Id = table.Column<Guid>(type: "uuid", nullable: false)
+                },
+                constraints: table =>
+                {
+                    table.PrimaryKey("PK_ncms_module_states", x => x.Id);
+                });
+
+            migrationBuilder.CreateTable(
+                name: "ncms_media_assets",
+                columns: table => new
+                {
+                    Id = table.Column<Guid>(type: "uuid", nullable: false),
+                    PublicUrl = table.Column<string>(type: "text", nullable: true)
+                },
+                constraints: table =>
+                {
+                    table.PrimaryKey("PK_ncms_media_assets", x => x.Id);
+                });
+
             // The referenced tables ncms_blocks and ncms_users must already exist when this runs,
             // so these link tables have to be created after their principal tables.
             migrationBuilder.CreateTable(
