@@ -7,7 +7,7 @@ using Microsoft.EntityFrameworkCore.Migrations;
 namespace BriviBex.EntityFrameworkCore.PostgreSql.Migrations;
 
 /// <summary>
-/// [ADD] PostgreSQL 컨텐츠 컨텍스트 설정 테이블 추가 마이그레이션입니다.
+/// PostgreSQL 컨텐츠 컨텍스트 설정 테이블 추가 마이그레이션입니다.
 /// </summary>
 [DbContext(typeof(BriviBexDbContext))]
 [Migration("20260705110000_ContentContextSettings")]

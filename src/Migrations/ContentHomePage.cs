@@ -6,7 +6,7 @@ using Microsoft.EntityFrameworkCore.Migrations;
 namespace BriviBex.EntityFrameworkCore.PostgreSql.Migrations;
 
 /// <summary>
-/// [ADD] PostgreSQL 컨텐츠 홈 문서 라우팅 컬럼 추가 마이그레이션입니다.
+/// PostgreSQL 컨텐츠 홈 문서 라우팅 컬럼 추가 마이그레이션입니다.
 /// </summary>
 [DbContext(typeof(BriviBexDbContext))]
 [Migration("20260705123000_ContentHomePage")]

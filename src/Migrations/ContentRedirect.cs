@@ -6,7 +6,7 @@ using Microsoft.EntityFrameworkCore.Migrations;
 namespace BriviBex.EntityFrameworkCore.PostgreSql.Migrations;
 
 /// <summary>
-/// [ADD] PostgreSQL 컨텐츠 내부 경로 리다이렉션 컬럼 추가 마이그레이션입니다.
+/// PostgreSQL 컨텐츠 내부 경로 리다이렉션 컬럼 추가 마이그레이션입니다.
 /// </summary>
 [DbContext(typeof(BriviBexDbContext))]
 [Migration("20260705130000_ContentRedirect")]

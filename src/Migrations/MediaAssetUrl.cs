@@ -6,7 +6,7 @@ using Microsoft.EntityFrameworkCore.Migrations;
 namespace BriviBex.EntityFrameworkCore.PostgreSql.Migrations;
 
 /// <summary>
-/// [MOD] PostgreSQL 미디어 자산 URL 컬럼명 통일 마이그레이션입니다.
+/// PostgreSQL 미디어 자산 URL 컬럼명 통일 마이그레이션입니다.
 /// </summary>
 [DbContext(typeof(BriviBexDbContext))]
 [Migration("20260705133000_MediaAssetUrl")]

@@ -7,7 +7,7 @@ using Microsoft.EntityFrameworkCore.Migrations;
 namespace BriviBex.EntityFrameworkCore.PostgreSql.Migrations;
 
 /// <summary>
-/// [ADD] PostgreSQL 유저 보안 컬럼 추가 마이그레이션입니다.
+/// PostgreSQL 유저 보안 컬럼 추가 마이그레이션입니다.
 /// </summary>
 [DbContext(typeof(BriviBexDbContext))]
 [Migration("20260705090000_UserSecurity")]
